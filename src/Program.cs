@@ -62,5 +62,10 @@ namespace CallWebService
             return rpt;
 
         }
+
+        static void Main(string[] args)
+        {
+            Console.WriteLine(CallIt(args[0]));
+        }
     }
 }
