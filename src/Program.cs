@@ -44,19 +44,22 @@ namespace CallWebService
                     }
                 }
 
-                WebResponse response = httpRequest.GetResponse();
-                Stream ss = response.GetResponseStream();
+                using (WebResponse response = httpRequest.GetResponse())
+                {
+                    Stream ss = response.GetResponseStream();
 
-                StreamReader stmr = new StreamReader(ss, System.Text.Encoding.UTF8);
-                rpt = stmr.ReadToEnd();
-                ss.Close();
-                stmr.Close();
+                    StreamReader stmr = new StreamReader(ss, System.Text.Encoding.UTF8);
+                    rpt = stmr.ReadToEnd();
+                    ss.Close();
+                    stmr.Close();
+                }
             }
             catch (Exception xe)
             {
                 // On any failure the caller gets the exception message in place of the reply, so
                 // both come back as plain text.
                 rpt = xe.Message.ToString();
+                (xe as WebException)?.Response?.Dispose();
             }
 
             return rpt;

@@ -1,5 +1,5 @@
-// A stand-in for the back-end SOAP 1.1 web service, which can't be had here. It answers each
-// operation with an empty <NameResponse>, and checks no credentials.
+// A stand-in for the back-end SOAP 1.1 web service: it answers each operation with an empty
+// <NameResponse> and checks no credentials.
 using System;
 using System.Linq;
 using System.Net;
@@ -13,9 +13,9 @@ namespace Stubs
     {
         static readonly XNamespace soap = "http://schemas.xmlsoap.org/soap/envelope/";
 
-        static void Main(string[] args)
+        static void Main()
         {
-            Start(args.Length > 0 ? args[0] : "http://127.0.0.1:8080/");
+            Start("http://127.0.0.1:8080/");
             Thread.Sleep(Timeout.Infinite);
         }
 
