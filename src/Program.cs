@@ -58,7 +58,7 @@ namespace CallWebService
             {
                 // On any failure the caller gets the exception message in place of the reply, so
                 // both come back as plain text.
-                rpt = xe.Message.ToString();
+                rpt = xe.Message;
                 (xe as WebException)?.Response?.Dispose();
             }
 
